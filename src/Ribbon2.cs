@@ -24,6 +24,11 @@ namespace ExcelAddIn2013Tenji
         internal RibbonTab TenjiTab;
         internal RibbonGroup group1;
         internal RibbonDropDown dropDownFont;
+        internal RibbonButton wakachi_button;
+        internal RibbonButton input_button;
+        internal RibbonButton reconv_button;
+        internal RibbonButton format_button;
+        internal RibbonButton ver_button;
 
         public Ribbon2()
             : base(Globals.Factory.GetRibbonFactory())
@@ -244,6 +249,38 @@ namespace ExcelAddIn2013Tenji
 
             //紙の大きさをA4にする。
             Globals.ThisAddIn.Application.ActiveSheet.PageSetup.PaperSize = Microsoft.Office.Interop.Excel.XlPaperSize.xlPaperA4;
+        }
+
+        /// <summary>分かち書き</summary>
+        private void wakachi_button_Click(object sender, RibbonControlEventArgs e)
+        {
+            EachFilledCell((cell, text) => cell.Value2 = tenjiCall.Wakachi(text));
+        }
+
+        /// <summary>点字入力: 一行MaxCharaSizeマスで折り返す</summary>
+        private void input_button_Click(object sender, RibbonControlEventArgs e)
+        {
+            EachFilledCell((cell, text) =>
+            {
+                tenjiStr = tenjiCall.Tenji(text);
+                cell.Value2 = System.Text.RegularExpressions.Regex.Replace(tenjiStr, "(.{" + MaxCharaSize + "})(?!$)", "$1\n");
+                cell.Font.Size = FontSize;
+            });
+        }
+
+        /// <summary>再変換</summary>
+        private void reconv_button_Click(object sender, RibbonControlEventArgs e)
+        {
+            EachFilledCell((cell, text) => cell.Value2 = tenjiCall.Kana(text.Replace("\n", "")));
+        }
+
+        private void EachFilledCell(Action<Microsoft.Office.Interop.Excel.Range, string> action)
+        {
+            foreach (Microsoft.Office.Interop.Excel.Range cell in Globals.ThisAddIn.Application.Selection.Cells)
+            {
+                if (cell.Value2 != null)
+                { action(cell, cell.Value2.ToString()); }
+            }
         }
 
         /// <summary> バージョン情報の表示 </summary>
