@@ -286,8 +286,8 @@ namespace ExcelAddIn2013Tenji
         /// <summary> バージョン情報の表示 </summary>
         private void ver_button_Click(object sender, RibbonControlEventArgs e)
         {
-            var dlg = new AboutBox();
-            dlg.ShowDialog();
+            using (var dlg = new AboutBox())
+            { dlg.ShowDialog(); }
         }
     }
 }

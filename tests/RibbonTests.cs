@@ -57,16 +57,17 @@ public class RibbonTests
     [Fact]
     public void VersionButtonShowsTheAssemblyVersion()
     {
-        string shown = null;
+        string shown = null; System.Windows.Forms.Form form = null;
         EventHandler close = (s, e) =>
         {
             foreach (var box in System.Windows.Forms.Application.OpenForms.OfType<AboutBox>().ToList())
-            { shown = box.Controls[0].Text; box.Close(); }
+            { shown = box.Controls[0].Text; form = box; box.Close(); }
         };
         System.Windows.Forms.Application.Idle += close;
         Load().ver_button.PerformClick();
         System.Windows.Forms.Application.Idle -= close;
         Assert.Equal("ExcelAddIn2013Tenji " + typeof(Ribbon2).Assembly.GetName().Version, shown);
+        Assert.True(form.IsDisposed);
     }
 
     [Fact]
