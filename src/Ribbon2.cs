@@ -137,7 +137,7 @@ namespace ExcelAddIn2013Tenji
             else if (path.EndsWith(";"))
             { path = path + installFolder; }
             else
-            { path = path + (";" + installFolder); }
+            { path = path + ";" + installFolder; }
             Environment.SetEnvironmentVariable("path", path, EnvironmentVariableTarget.Process);
             // This is reset to true on every load, so one failed Init does not keep buttons
             // disabled after a later successful load.
@@ -186,8 +186,7 @@ namespace ExcelAddIn2013Tenji
                 // the OfficeImageId "0". An entry with no ':' makes Substring throw.
                 foreach (string s in new string[] { "24pt:0"})
                 {
-                    RibbonDropDownItem item;
-                    item = Factory.CreateRibbonDropDownItem();
+                    RibbonDropDownItem item = Factory.CreateRibbonDropDownItem();
                     item.Label = s.Substring(0, s.IndexOf(":"));
                     item.OfficeImageId = s.Substring(s.IndexOf(":") + 1);
                     dropDownFont.Items.Add(item);
@@ -209,8 +208,7 @@ namespace ExcelAddIn2013Tenji
 
                 foreach (string s in new string[] { "24pt:0"})
                 {
-                    RibbonDropDownItem item;
-                    item = Factory.CreateRibbonDropDownItem();
+                    RibbonDropDownItem item = Factory.CreateRibbonDropDownItem();
                     item.Label = s.Substring(0, s.IndexOf(":"));
                     item.OfficeImageId = s.Substring(s.IndexOf(":") + 1);
                     dropDownFont.Items.Add(item);
