@@ -148,7 +148,7 @@ namespace ExcelAddIn2013Tenji
             {
                 //addInTenji.dllが検出できないのでボタン押下を無効
                 GlobalVar.ButtonEnable = false;
-                // 点火表示設定
+                // 点字表示設定
                 wakachi_button.Enabled = false;
                 input_button.Enabled = false;
 
@@ -157,7 +157,7 @@ namespace ExcelAddIn2013Tenji
 
                 // フォントサイズ設定
                 dropDownFont.Enabled = false;
-                // 点火表示バージョン情報
+                // 点字表示バージョン情報
                 ver_button.Enabled = false;
 
                 // 表示設定
@@ -225,7 +225,7 @@ namespace ExcelAddIn2013Tenji
             MaxCharaSize = LM_CharaSize;
         }
 
-        /// <summary>レイアを標準にする処理</summary>
+        /// <summary>レイアウトを標準にする処理</summary>
         private void format_button_Click(object sender, RibbonControlEventArgs e)
         {
             //余白をすべて設定する。
